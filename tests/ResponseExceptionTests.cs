@@ -1,0 +1,30 @@
+using MsFirmwareUpdater.Ports;
+using Xunit;
+
+public class ResponseExceptionTests
+{
+	[Fact]
+	public void AcceptsOkAndTestReplies()
+	{
+		ResponseException.Check("OK");
+		ResponseException.Check("SELF TEST E1");
+	}
+
+	[Fact]
+	public void AnErrorCodeAtTheEndThrowsWithThatCode()
+	{
+		ResponseException ex = Assert.Throws<ResponseException>(() => ResponseException.Check("xxE3"));
+
+		Assert.Equal(StatusCode.E3, ex.StatusCode);
+		Assert.Equal("MD410 FLI - Operating system error", ex.Message);
+	}
+
+	[Fact]
+	public void AReplyMatchingNoCodeThrowsUnknown()
+	{
+		ResponseException ex = Assert.Throws<ResponseException>(() => ResponseException.Check("garbage"));
+
+		Assert.Equal(StatusCode.Unknown, ex.StatusCode);
+		Assert.Equal("Unknown memory error", ex.Message);
+	}
+}
