@@ -202,9 +202,9 @@ namespace MsFirmwareUpdater.Ports
                     var response = port.ReadLine();
 
                     Debug.WriteLine(response);
-                    // A reply that fails the check throws. The catch below then reports it and
-                    // returns false, leaving Uploading true and Progress at the count of lines
-                    // already accepted.
+                    // A reply that fails the check throws. The catch below then sets Uploading
+                    // back to false, reports it and returns false, leaving Progress at the count of
+                    // lines already accepted.
                     ResponseException.Check(response);
                     Progress++;
                 }
@@ -214,6 +214,7 @@ namespace MsFirmwareUpdater.Ports
             }
             catch(Exception e)
             {
+                Uploading = false;
                 MessageBox.Show(string.Format("There was an error uploading the data: \n{0}", e.Message), "Error", MessageBoxButton.OK, MessageBoxImage.Error);
                 return false;
             }
