@@ -28,12 +28,10 @@ namespace MsFirmwareUpdater
         {
             try
             {
-                HttpClient client = new HttpClient();
-
-                HttpResponseMessage res = await client.GetAsync("http://www.lanvorix.com/updates/msfupdaterUpdates.xml");
-
-
-                string response = await res.Content.ReadAsStringAsync();
+                string response;
+                using (HttpClient client = new HttpClient())
+                using (HttpResponseMessage res = await client.GetAsync("https://www.lanvorix.com/updates/msfupdaterUpdates.xml"))
+                    response = await res.Content.ReadAsStringAsync();
                 XmlDataDocument data = new XmlDataDocument();
                 data.XmlResolver = null;
                 data.LoadXml(response);
@@ -60,10 +58,9 @@ namespace MsFirmwareUpdater
             {
                 IsEnabled = false;
 
-                HttpClient client = new HttpClient();
-
-                HttpResponseMessage res = await client.GetAsync(Url);
-                MSFData = await res.Content.ReadAsStringAsync();
+                using (HttpClient client = new HttpClient())
+                using (HttpResponseMessage res = await client.GetAsync(Url))
+                    MSFData = await res.EnsureSuccessStatusCode().Content.ReadAsStringAsync();
                 MessageBox.Show("Database downloaded!");
                 Close();
             }
