@@ -26,5 +26,7 @@ public class ResponseExceptionTests
 
 		Assert.Equal(StatusCode.Unknown, ex.StatusCode);
 		Assert.Equal("Unknown memory error", ex.Message);
+		Assert.Equal(StatusCode.Unknown, Assert.Throws<ResponseException>(() => ResponseException.Check("ERR 12")).StatusCode);
+		Assert.Equal(StatusCode.Unknown, Assert.Throws<ResponseException>(() => ResponseException.Check("ERR 00")).StatusCode);
 	}
 }

@@ -56,8 +56,8 @@ namespace MsFirmwareUpdater.Ports
 			}
 			StatusCode statusCode;
 			// Tries the whole reply as a code name, then only its last two characters, so "xxE3"
-			// maps to E3.
-			if (Enum.TryParse<StatusCode>(result, out statusCode) || (result.Length >= 2 && Enum.TryParse<StatusCode>(result.Remove(0, result.Length - 2), out statusCode)))
+			// maps to E3. Only names count, so a reply ending in digits such as "12" or "00" is Unknown.
+			if ((Enum.IsDefined(typeof(StatusCode), result) && Enum.TryParse<StatusCode>(result, out statusCode)) || (result.Length >= 2 && Enum.IsDefined(typeof(StatusCode), result.Remove(0, result.Length - 2)) && Enum.TryParse<StatusCode>(result.Remove(0, result.Length - 2), out statusCode)))
 			{
 				switch (statusCode)
 				{
@@ -74,7 +74,7 @@ namespace MsFirmwareUpdater.Ports
 				case StatusCode.E7:
 					throw new ResponseException(StatusCode.E7);
 				}
-				// Codes that parse but have no case here, Unknown included, are accepted silently.
+				// Unknown, the only name with no case here, is accepted silently.
 				return;
 			}
 			// Replies matching no code, in full or in their last two characters, are reported as
