@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel.DataAnnotations;
+using System.Reflection;
 using MsFirmwareUpdater;
 using MsFirmwareUpdater.Ports;
 using Xunit;
@@ -20,6 +22,8 @@ public class ExtensionsTests
 			new KeyValuePair<string, Enum>("RS-232", ComPortBaud.RS232),
 			new KeyValuePair<string, Enum>("CAN", ComPortBaud.CAN),
 		}, Extensions.GetNamesValues(typeof(ComPortBaud)));
+		foreach (KeyValuePair<string, Enum> item in Extensions.GetNamesValues(typeof(BaudRate)))
+			Assert.Equal(item.Key, typeof(BaudRate).GetField(item.Value.ToString()).GetCustomAttribute<DisplayAttribute>().GetName());
 	}
 
 	[Fact]

@@ -15,11 +15,11 @@ namespace MsFirmwareUpdater.Ports
     /// </summary>
     public enum BaudRate
     {
-        [Display(Name = "115200", ResourceType = typeof(MsFirmwareUpdater.Ports.RS232))]
+        [Display(Name = "115200")]
         _115200 = 0x1c200,
-        [Display(Name = "9600", ResourceType = typeof(MsFirmwareUpdater.Ports.RS232))]
+        [Display(Name = "9600")]
         _9600 = 0x2580,
-        [Display(Name = "19200", ResourceType = typeof(MsFirmwareUpdater.Ports.RS232))]
+        [Display(Name = "19200")]
         _19200 = 0x4b00
     }
 }
