@@ -160,7 +160,7 @@ namespace MsFirmwareUpdater
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static FirmwareImage Parse(string data)
 		{
-			string value = RijndealHelper.Decrypt(data);
+			string value = RijndaelHelper.Decrypt(data);
 			FirmwareImage result = JsonConvert.DeserializeObject<FirmwareImage>(value);
 			return result;
 		}

@@ -10,7 +10,7 @@ public class FirmwareImageTests
 	[Fact]
 	public void ParsesAnEncryptedBinFile()
 	{
-		FirmwareImage image = FirmwareImage.Parse(RijndealHelper.Encrypt(Json));
+		FirmwareImage image = FirmwareImage.Parse(RijndaelHelper.Encrypt(Json));
 
 		Assert.True(image.Loaded);
 		Assert.Equal("Pump", image.Product.Name);
@@ -25,7 +25,7 @@ public class FirmwareImageTests
 	[Fact]
 	public void ABlankFieldLeavesTheImageNotLoaded()
 	{
-		FirmwareImage image = FirmwareImage.Parse(RijndealHelper.Encrypt(Json.Replace("\"03\"", "\" \"")));
+		FirmwareImage image = FirmwareImage.Parse(RijndaelHelper.Encrypt(Json.Replace("\"03\"", "\" \"")));
 
 		Assert.False(image.Loaded);
 		Assert.Null(image.FirmwareVersion);

@@ -3,7 +3,7 @@ using System.Security.Cryptography;
 
 namespace MsFirmwareUpdater
 {
-    public static class RijndealHelper
+    public static class RijndaelHelper
     {
         private static readonly byte[] key = new byte[32];
         private static readonly byte[] vector = new byte[16];
