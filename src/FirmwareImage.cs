@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
-using MsFirmwareUpdater;
 using Newtonsoft.Json;
 namespace MsFirmwareUpdater
 {
@@ -115,7 +114,7 @@ namespace MsFirmwareUpdater
 			}
 		}
 
-		public System.Collections.Generic.List<string> HEX { [MethodImpl(MethodImplOptions.NoInlining)] get; [MethodImpl(MethodImplOptions.NoInlining)] set; }
+		public List<string> HEX { [MethodImpl(MethodImplOptions.NoInlining)] get; [MethodImpl(MethodImplOptions.NoInlining)] set; }
 
 		/// <summary>
 		/// Info objects and HEX start non-null so Loaded and the parsers can dereference them
@@ -127,7 +126,7 @@ namespace MsFirmwareUpdater
 			this.Product = new FirmwareImage.Info();
 			this.HwVersion = new FirmwareImage.Info();
 			this.Variant = new FirmwareImage.Info();
-			this.HEX = new System.Collections.Generic.List<string>();
+			this.HEX = new List<string>();
 		}
 
 		/// <summary>
@@ -137,10 +136,7 @@ namespace MsFirmwareUpdater
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string GetConfiguration()
 		{
-			ushort num = ushort.Parse(this.Variant.ID);
-			string value = num.ToString("X2");
-			ushort num2 = ushort.Parse(this.Product.ID);
-			return value + num2.ToString("X2");
+			return ushort.Parse(this.Variant.ID).ToString("X2") + ushort.Parse(this.Product.ID).ToString("X2");
 		}
 
 		/// <summary>
@@ -150,8 +146,7 @@ namespace MsFirmwareUpdater
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string GetHwVersion()
 		{
-			ushort num = ushort.Parse(this.HwVersion.ID);
-			return "0x" + num.ToString("X2");
+			return "0x" + ushort.Parse(this.HwVersion.ID).ToString("X2");
 		}
 
 		/// <summary>
@@ -160,9 +155,7 @@ namespace MsFirmwareUpdater
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public static FirmwareImage Parse(string data)
 		{
-			string value = RijndaelHelper.Decrypt(data);
-			FirmwareImage result = JsonConvert.DeserializeObject<FirmwareImage>(value);
-			return result;
+			return JsonConvert.DeserializeObject<FirmwareImage>(RijndaelHelper.Decrypt(data));
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -194,12 +187,12 @@ namespace MsFirmwareUpdater
 				{
 					// The chosen filter or the extension decides the format, so a ".bin" file
 					// opened under the text filter is still decrypted.
-					if (openFileDialog.FilterIndex == 1 || System.IO.Path.GetExtension(openFileDialog.FileName) == ".bin")
+					if (openFileDialog.FilterIndex == 1 || Path.GetExtension(openFileDialog.FileName) == ".bin")
 					{
 						string content = await reader.ReadToEndAsync();
 						image = FirmwareImage.Parse(content);
 					}
-					else if (openFileDialog.FilterIndex == 2 || System.IO.Path.GetExtension(openFileDialog.FileName) == ".txt")
+					else if (openFileDialog.FilterIndex == 2 || Path.GetExtension(openFileDialog.FileName) == ".txt")
 					{
 						List<string> lines = new List<string>();
 						string line;

@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics;
 using System.Runtime.CompilerServices;
-using MsFirmwareUpdater;
 
 namespace MsFirmwareUpdater.Ports
 {
