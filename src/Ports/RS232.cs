@@ -20,7 +20,7 @@ namespace MsFirmwareUpdater.Ports
                 {
                     // Each entry pairs the port name with a new port at 115200 baud. Connect later
                     // overwrites the baud rate from BaudRate.
-                    ports.Add(new Tuple<string, object>(name, new SerialPort(name, 115200)));
+                    ports.Add(new Tuple<string, object>(name, new SerialPort(name, (int)BaudRate._115200)));
                 }
 
                 return ports;
